@@ -21,12 +21,9 @@ namespace Example
             strConn = Connection;
             this.Text = "Ví dụ IDName";
             this.ClientSize = new Size(420, 70);
-            txtMaKH.Name = "txtMaKH";
             txtMaKH.Location = new Point(10, 10);
-            lblTenKH.Name = "lblTenKH";
             lblTenKH.Location = new Point(120, 13);
             lblTenKH.Size = new Size(290, 20);
-            btnKhachHang.Name = "btnKhachHang";
             btnKhachHang.Location = new Point(10, 40);
             btnKhachHang.Size = new Size(150, 23);
             btnKhachHang.Text = "&Khách hàng...";
