@@ -1,3 +1,5 @@
+-- Sample customer table for the example caller, loaded by example/run into the SQLite file of the
+-- SQL Server stand-in (stubs/).
 CREATE TABLE KhachHang (MaKH TEXT PRIMARY KEY, TenKH TEXT NOT NULL);
 INSERT INTO KhachHang VALUES ('KH01', 'Nguyễn Văn An');
 INSERT INTO KhachHang VALUES ('KH02', 'Trần Thị Bình');
