@@ -183,19 +183,21 @@ namespace Display
                 if (strFilter == "") strSql = "SELECT " + strID + " AS id, " + strName + " AS name FROM " + strTable;
                 else strSql = "SELECT " + strID + " AS id, " + strName + " AS name FROM " + strTable + " WHERE " + strFilter;
 
-                SqlConnection sqlConn = new SqlConnection(strConn);
-                SqlDataAdapter sqlAdpt = new SqlDataAdapter();
-                SqlCommand sqlCmd = new SqlCommand(strSql, sqlConn);
-                sqlCmd.CommandType = CommandType.Text;
-                sqlAdpt.SelectCommand = sqlCmd;
-                // If Open or Fill throws, the catch shows the message and the connection is left
-                // unclosed, because Close sits inside the try.
-                sqlConn.Open();                
-                sqlAdpt.Fill(dtMain);
-                // With zero rows the grid keeps no data source, so CurrentRow stays null and the
-                // pick handlers return without writing anything.
-                if (dtMain.Rows.Count > 0) gdvDT.DataSource = dtMain;
-                sqlConn.Close();
+                // using closes the connection also when Open or Fill throws and the catch shows
+                // the message.
+                using (SqlConnection sqlConn = new SqlConnection(strConn))
+                {
+                    SqlDataAdapter sqlAdpt = new SqlDataAdapter();
+                    SqlCommand sqlCmd = new SqlCommand(strSql, sqlConn);
+                    sqlCmd.CommandType = CommandType.Text;
+                    sqlAdpt.SelectCommand = sqlCmd;
+                    sqlConn.Open();                
+                    sqlAdpt.Fill(dtMain);
+                    // With zero rows the grid keeps no data source, so CurrentRow stays null and the
+                    // pick handlers return without writing anything.
+                    if (dtMain.Rows.Count > 0) gdvDT.DataSource = dtMain;
+                    sqlConn.Close();
+                }
             }
             catch (Exception)
             {
