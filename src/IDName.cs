@@ -290,6 +290,7 @@ namespace Display
             }
             catch (Exception)
             {
+                MessageBox.Show("Điều kiện lọc không hợp lệ", "Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
         /// <summary>
@@ -318,6 +319,7 @@ namespace Display
                 }
                 catch (Exception)
                 {
+                    MessageBox.Show("Điều kiện lọc không hợp lệ", "Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
         }        
