@@ -41,6 +41,7 @@ namespace Display
             // 
             // gdvDT
             // 
+            this.gdvDT.AllowUserToAddRows = false;
             this.gdvDT.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.gdvDT.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.id,

@@ -159,6 +159,11 @@ namespace Display.Tests
             Pick(frm, 0);
             Assert.Equal("A1", txt.Text);
             Assert.Equal("Cà Mau", lbl.Text);
+
+            frm = new IDName(txt, lbl, Conn(stub.Port), "Tinh", "Ma", "Ten");
+            frm.Show();
+            Pick(frm, Find<DataGridView>(frm, "gdvDT").Rows.Count - 1);
+            Assert.Equal("D4", txt.Text);
         }
 
         [Fact]
