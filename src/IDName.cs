@@ -219,8 +219,8 @@ namespace Display
         }
         private void gdvDT_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key value 13 is Enter; it picks the current row the same way as the Chọn button.
-            if (e.KeyValue == 13)
+            // Enter picks the current row the same way as the Chọn button.
+            if (e.KeyCode == Keys.Enter)
             {
                 if (gdvDT.CurrentRow == null) return;
                 tbx.Text = gdvDT.Rows[gdvDT.CurrentRow.Index].Cells["id"].Value.ToString();
@@ -299,7 +299,7 @@ namespace Display
         /// </summary>
         private void txtGiaTri_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Enter)
             {
                 try
                 {
