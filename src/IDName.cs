@@ -267,7 +267,7 @@ namespace Display
         {
             try
             {                
-                string id = "";
+                string strRowFilter = "";
 
                 // Blank or whitespace-only input clears RowFilter and shows every loaded row
                 // again.
@@ -276,14 +276,14 @@ namespace Display
                 {
                     // SelectedValue is the column alias "id" or "name" from Add_ComboBoxTT, so the
                     // filter runs against the aliased DataTable columns, not the database names.
-                    id += cbThuocTinh.SelectedValue.ToString();
-                    id += " " + cbPhepToan.SelectedItem.ToString();
+                    strRowFilter += cbThuocTinh.SelectedValue.ToString();
+                    strRowFilter += " " + cbPhepToan.SelectedItem.ToString();
                     // Single quotes are doubled for the RowFilter expression syntax. With "Like"
                     // and input "ab", the filter becomes name Like '%ab%'; with "=" it becomes
                     // name = 'ab'.
-                    if (cbPhepToan.SelectedItem.ToString() == "Like") id += " '%" + txtGiaTri.Text.Trim().Replace("'", "''") + "%'";
-                    else id += " '" + txtGiaTri.Text.Trim().Replace("'", "''") + "'";
-                    dtMain.DefaultView.RowFilter = id;
+                    if (cbPhepToan.SelectedItem.ToString() == "Like") strRowFilter += " '%" + txtGiaTri.Text.Trim().Replace("'", "''") + "%'";
+                    else strRowFilter += " '" + txtGiaTri.Text.Trim().Replace("'", "''") + "'";
+                    dtMain.DefaultView.RowFilter = strRowFilter;
                     txtGiaTri.Focus();
                     txtGiaTri.SelectAll();
                 }
@@ -303,16 +303,16 @@ namespace Display
             {
                 try
                 {
-                    string id = "";
+                    string strRowFilter = "";
 
                     if (txtGiaTri.Text.Trim() == "") dtMain.DefaultView.RowFilter = "";
                     else
                     {
-                        id += cbThuocTinh.SelectedValue.ToString();
-                        id += " " + cbPhepToan.SelectedItem.ToString();
-                        if (cbPhepToan.SelectedItem.ToString() == "Like") id += " '%" + txtGiaTri.Text.Trim().Replace("'", "''") + "%'";
-                        else id += " '" + txtGiaTri.Text.Trim().Replace("'", "''") + "'";
-                        dtMain.DefaultView.RowFilter = id;
+                        strRowFilter += cbThuocTinh.SelectedValue.ToString();
+                        strRowFilter += " " + cbPhepToan.SelectedItem.ToString();
+                        if (cbPhepToan.SelectedItem.ToString() == "Like") strRowFilter += " '%" + txtGiaTri.Text.Trim().Replace("'", "''") + "%'";
+                        else strRowFilter += " '" + txtGiaTri.Text.Trim().Replace("'", "''") + "'";
+                        dtMain.DefaultView.RowFilter = strRowFilter;
                         txtGiaTri.Focus();
                         txtGiaTri.SelectAll();
                     }
