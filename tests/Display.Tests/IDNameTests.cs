@@ -46,7 +46,7 @@ namespace Display.Tests
         }
         private static string[] Rows(Form frm)
         {
-            return Find<DataGridView>(frm, "gdvDT").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+            return Find<DataGridView>(frm, "gdvDT").Rows.Cast<DataGridViewRow>()
                 .Select(r => r.Cells["id"].Value + " " + r.Cells["name"].Value).ToArray();
         }
         private static void PressEnter(Control ctl)
